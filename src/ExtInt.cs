@@ -39,9 +39,9 @@ namespace ObdeVik
 					break;
 			}
 
-			// Example: 0x1234 with 2 places is first 12 34; when isMSB is true it is reversed to
+			// Example: 0x1234 with 2 places is first 12 34; when isMSB is false it is reversed to
 			// 34 12.
-			if( isMSB )
+			if( ! isMSB )
 				Array.Reverse( _return );
 			return _return;
 		}

@@ -154,6 +154,7 @@ namespace ObdeVik
 			this.timerAlive = new Timer();
 			this.timerAlive.Interval = 15000;
 			this.timerAlive.Tick += new EventHandler(this.timerAlive_Tick);
+			this.timerAlive.Start();
 			Application.DoEvents();
 			this.Init();
 
@@ -459,7 +460,7 @@ namespace ObdeVik
 				{
 				   // Byte 0 is the HDLC address. It also becomes Analyser's device, paired with
 				   // the current SAP byte.
-				   Analyser.devicePRINETIA = new Device(new byte[] { bData[0] }, Analyser.SAP_BYTE);
+				   Analyser.deviceOKK = new Device(new byte[] { bData[0] }, Analyser.SAP_BYTE);
 				this.TB_HDLCDeviceADR.Text = ExtByte.AsHex( bData[0]);
 
 				string value = ExtBytes.AsHex(ExtBytes.SubBytes(bData, 2, 14), true);

@@ -8,7 +8,7 @@ using System.Threading;
 namespace ObdeVik
 {
     /// <summary>
-    /// Wraps one SerialPort for the main form. Both timers are Windows Forms timers and tick on the
+    /// Wraps one SerialPort for the main form. All timers are Windows Forms timers and tick on the
     /// UI thread.
     /// </summary>
     internal class Transmission
@@ -21,6 +21,11 @@ namespace ObdeVik
         byte[] m_Buffer;
         System.Windows.Forms.Timer m_timerRead;
         System.Windows.Forms.Timer m_timerTimeout;
+        /// <summary>
+        /// Mono never raises SerialPort.DataReceived, so while the port is open this timer calls
+        /// DataReceviedHandler every TimeoutRead ms instead.
+        /// </summary>
+        System.Windows.Forms.Timer m_timerPoll;
 
         FMain m_Parent;
 
@@ -63,6 +68,10 @@ namespace ObdeVik
             // The no-reply limit is 40 read intervals, e.g. 50 ms gives 2000 ms.
             this.m_timerTimeout.Interval = TimeoutRead * 40;
             m_timerTimeout.Tick += new EventHandler(m_timerTimeout_Tick);
+
+            this.m_timerPoll = new System.Windows.Forms.Timer();
+            this.m_timerPoll.Interval = TimeoutRead;
+            m_timerPoll.Tick += (sender, e) => DataReceviedHandler(sender, null);
 
             this.m_NumBytes = 0;
             this.m_Buffer = null;
@@ -129,6 +138,7 @@ namespace ObdeVik
                 // Attached before Open so no receive event can occur before the subscription.
                 this.m_serialPort.DataReceived += new SerialDataReceivedEventHandler(DataReceviedHandler);
                 this.m_serialPort.Open();
+                this.m_timerPoll.Start();
                 this.m_Parent.PrintToLog("OPEN " + this.PortMame);
             }
             catch (Exception ex)
@@ -148,6 +158,7 @@ namespace ObdeVik
             if (this.m_serialPort.IsOpen)
             {
                 // Timers stop first so no read or timeout tick runs against the closed port.
+                this.m_timerPoll.Stop();
                 this.m_timerRead.Stop();
                 this.m_timerTimeout.Stop();
                 this.m_serialPort.Close();
