@@ -721,14 +721,14 @@ namespace ObdeVik
 		private string GetStamp() => ExtDateTime.AsIsoDate(DateTime.Now).Replace(":", "-");
 
 		/// <summary>
-		/// Everything in FileIO.FILEPATH_LASTFILE up to its last directory separator, used as the
-		/// prefix for silent saves.
+		/// Everything in FileIO.FILEPATH_LASTFILE up to and including its last directory separator,
+		/// used as the prefix for silent saves.
 		/// </summary>
 		private string GetPath()
 		{ 
 			string fn = FileIO.FILEPATH_LASTFILE;
 			string delimiter = System.IO.Path.DirectorySeparatorChar.ToString();
-			return ExtString.SubstringBackwardTo(fn, delimiter);
+			return ExtString.SubstringBackwardTo(fn, delimiter, false);
 		}
 
 		private void MenuSaveLog_Click(object sender, EventArgs e)

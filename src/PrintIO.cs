@@ -80,11 +80,9 @@ namespace ObdeVik
 			if(silent)
 			{
 				var file3 = FileIO.FILEPATH_LASTFILE;
-				// The silent save writes to the folder of the last file path. Here namePattern
-				// must already include the extension, while the combined screenshot appends ".jpg"
-				// itself.
-				var lfp = file3.SubstringBackwardTo("" + System.IO.Path.DirectorySeparatorChar);
-				bitmap.Save(lfp + namePattern);
+				// The silent save writes to the folder of the last file path, separator included.
+				var lfp = file3.SubstringBackwardTo("" + System.IO.Path.DirectorySeparatorChar, false);
+				bitmap.Save(lfp + namePattern + ".jpg");
 			}
 			else if(sd.ShowDialog() == DialogResult.OK)
 			{
@@ -128,7 +126,7 @@ namespace ObdeVik
 			if(silent)
 			{
 				var file3 = FileIO.FILEPATH_LASTFILE;
-				var lfp = file3.SubstringBackwardTo("" + System.IO.Path.DirectorySeparatorChar);
+				var lfp = file3.SubstringBackwardTo("" + System.IO.Path.DirectorySeparatorChar, false);
 				finalImage.Save(lfp + namePattern + ".jpg");
 			}
 			else if(sd.ShowDialog() == DialogResult.OK)
