@@ -222,6 +222,9 @@ namespace ObdeVik
 				Analyser.transmission.ClosePort( );
 				Analyser.transmission = null;
 			}
+			// Without a link the handshake is no longer done, so the alive broadcast waits for the
+			// next one.
+			Analyser.iConnectSequenceId	= 0;
 		}
 
 		#endregion Allgemeine Utility-Methoden

@@ -58,6 +58,21 @@ namespace ObdeVik.Tests
         }
 
         [Fact]
+        public void AliveBroadcastGoesOutOnlyWhileTheLinkIsUp()
+        {
+            App.Run(form =>
+            {
+                ReadDevice(form, device.Port);
+                int before = device.Output.Count(l => l.Contains("UI to 7F/SAP 02"));
+                Analyser.DoAliveBroadcast();
+                App.WaitFor(() => device.Output.Count(l => l.Contains("UI to 7F/SAP 02")) == before + 1, "the alive broadcast");
+
+                Analyser.CloseConnection();
+                Analyser.DoAliveBroadcast();
+            });
+        }
+
+        [Fact]
         public void DeviceInformationOfAnotherLengthWarnsAndLeavesTheFields()
         {
             App.Run(form =>
