@@ -23,6 +23,11 @@ namespace ObdeVik
             return lsbFirst ? new byte[] { (byte)crc, (byte)(crc >> 8) } : new byte[] { (byte)(crc >> 8), (byte)crc };
         }
 
+        private static bool Same(byte[] calc, byte[] crc)
+        {
+            return crc != null && crc.Length == 2 && crc[0] == calc[0] && crc[1] == calc[1];
+        }
+
         /// <summary>
         /// CRC over count bytes from offset, low byte first as it is sent.
         /// </summary>
@@ -33,8 +38,7 @@ namespace ObdeVik
 
         public static bool Verify(ref byte[] data, int offset, int count, byte[] crc)
         {
-            byte[] calc = GetBytes(ref data, offset, count);
-            return crc != null && crc.Length == 2 && crc[0] == calc[0] && crc[1] == calc[1];
+            return Same(GetBytes(ref data, offset, count), crc);
         }
 
         /// <summary>
@@ -50,8 +54,7 @@ namespace ObdeVik
         /// </summary>
         public static bool Verify(byte[] data, byte[] crc)
         {
-            byte[] calc = GetCRC(data, false);
-            return crc != null && crc.Length == 2 && crc[0] == calc[0] && crc[1] == calc[1];
+            return Same(GetCRC(data, false), crc);
         }
     }
 }

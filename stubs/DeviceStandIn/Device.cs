@@ -78,7 +78,7 @@ sealed class Device
                 connected = true;
                 sendNumber = receiveNumber = 0;
                 // On SAP 01 the program sends a second SNRM instead of asking for the bootloader version.
-                pending = f.DstSap == 0x01 ? Frame.Block(0x11, Encoding.ASCII.GetBytes(BootloaderVersion)) : null;
+                pending = f.DstSap == 0x01 ? Answer(0x11, null) : null;
                 return Reply(f, 0x73, null, "UA");
             case Kind.I when connected:
                 receiveNumber = (receiveNumber + 1) % 8;

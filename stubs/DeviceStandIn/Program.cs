@@ -65,9 +65,12 @@ while (true)
             buffer.RemoveAt(0);
             continue;
         }
-        if (buffer.Count < 3 || buffer.Count < Frame.TotalLength(buffer[1], buffer[2]))
+        if (buffer.Count < 3)
             break;
-        byte[] raw = buffer.Take(Frame.TotalLength(buffer[1], buffer[2])).ToArray();
+        int length = Frame.TotalLength(buffer[1], buffer[2]);
+        if (buffer.Count < length)
+            break;
+        byte[] raw = buffer.Take(length).ToArray();
         buffer.RemoveRange(0, raw.Length);
         var frame = raw[^1] == 0x7E ? Frame.Parse(raw) : null;
         if (frame == null)

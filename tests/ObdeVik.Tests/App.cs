@@ -94,16 +94,6 @@ namespace ObdeVik.Tests
             }
         }
 
-        public static void Pump(int milliseconds)
-        {
-            var end = DateTime.Now.AddMilliseconds(milliseconds);
-            while (DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(5);
-            }
-        }
-
         /// <summary>
         /// Answers each modal window that opens while it is active: the handler sees the window and
         /// returns the button text to click, or null to close it. Every window is listed in Seen as
