@@ -568,15 +568,14 @@ namespace ObdeVik
 		}
 
 		/// <summary>
-		/// A SplitContainer cannot collapse both panels: collapsing one expands the other, so this
-		/// toggles between trace and HDLC table.
+		/// Toggles between trace and HDLC table. Both panels are set, since not every SplitContainer
+		/// expands one panel when the other collapses.
 		/// </summary>
 		private void B_SwitchLog_Click(object sender, EventArgs e)
 		{
-			if (SC_Parser.Panel1Collapsed)
-				SC_Parser.Panel2Collapsed = true;
-			else
-				SC_Parser.Panel1Collapsed = true;
+			bool showTrace = SC_Parser.Panel1Collapsed;
+			SC_Parser.Panel1Collapsed = !showTrace;
+			SC_Parser.Panel2Collapsed = showTrace;
 		}
 
 		private void B_Clear_Click(object sender, EventArgs e)

@@ -842,7 +842,7 @@ namespace ObdeVik
         public static string ChooseFile(Control con, string extension)
         {
             // The dialog starts in the folder of the path the control already shows. Text without
-            // a backslash is passed through unchanged.
+            // a directory separator is passed through unchanged.
             return ChooseFile(FileIO.ExtractDirPath(con == null ? "" : con.Text), extension, GetFilter(extension), "Choose File", con);
         }
 
@@ -911,8 +911,8 @@ namespace ObdeVik
 
         public static void SaveSilent(byte[] bytes, string filename)
         {
-            // A bare file name has no backslash, so ExtractDirPath returns it unchanged and it is
-            // tested as a folder. Nothing is written unless the name includes an existing folder.
+            // A bare file name has no directory separator, so ExtractDirPath returns it unchanged
+            // and it is tested as a folder. Nothing is written unless the name includes an existing folder.
             var filedir = FileIO.ExtractDirPath(filename);
             if (System.IO.Directory.Exists(filedir))
             {
@@ -977,13 +977,13 @@ namespace ObdeVik
         }
 
         /// <summary>
-        /// "C:\dir\a.txt" gives "C:\dir", with no trailing backslash, and "C:\a.txt" gives "C:".
-        /// Input without a backslash is returned unchanged.
+        /// "C:\dir\a.txt" gives "C:\dir", with no trailing separator, and "C:\a.txt" gives "C:".
+        /// Input without a directory separator is returned unchanged.
         /// </summary>
         public static string ExtractDirPath(string filepath)
         {
             if (filepath == null) return null;
-            int ind = filepath.LastIndexOf("\\");
+            int ind = filepath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             if (ind > 0 && ind < filepath.Length)
             {
                 return filepath.Substring(0, ind);

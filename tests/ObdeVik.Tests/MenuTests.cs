@@ -75,8 +75,14 @@ namespace ObdeVik.Tests
                 Assert.True(parser.Visible);
                 Assert.True(form.Height >= 660);
                 Assert.Equal(new Size(600, 660), form.MinimumSize);
-                // The trace/table switch needs .NET's SplitContainer, which expands one panel when
-                // the other collapses; Mono's collapses both, so it is not checked here.
+                Assert.True(split.Panel1Collapsed);
+                Assert.False(split.Panel2Collapsed);
+
+                var switchLog = App.Find<Button>(form, "B_SwitchLog");
+                switchLog.PerformClick();
+                Assert.False(split.Panel1Collapsed);
+                Assert.True(split.Panel2Collapsed);
+                switchLog.PerformClick();
                 Assert.True(split.Panel1Collapsed);
                 Assert.False(split.Panel2Collapsed);
 

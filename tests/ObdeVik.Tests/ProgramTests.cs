@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -37,6 +38,24 @@ namespace ObdeVik.Tests
 
             frame[12] ^= 0x01;
             Assert.False(new HdlcObject(frame).Valid);
+        }
+
+        [Fact]
+        public void SaveSilentWritesOnlyIntoAnExistingFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string file = Path.Combine(dir, "a.txt");
+                FileIO.SaveSilent(new byte[] { 1, 2, 3 }, file);
+                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(file));
+
+                string missing = Path.Combine(dir, "missing", "b.txt");
+                FileIO.SaveSilent(new byte[] { 1 }, missing);
+                Assert.False(File.Exists(missing));
+            }
+            finally { Directory.Delete(dir, true); }
         }
 
         [Fact]
