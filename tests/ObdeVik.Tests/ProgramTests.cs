@@ -48,11 +48,14 @@ namespace ObdeVik.Tests
             try
             {
                 string file = Path.Combine(dir, "a.txt");
-                FileIO.SaveSilent(new byte[] { 1, 2, 3 }, file);
-                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(file));
-
                 string missing = Path.Combine(dir, "missing", "b.txt");
-                FileIO.SaveSilent(new byte[] { 1 }, missing);
+                // FileIO reads the entry assembly, which only the program's start sets.
+                App.Run(form =>
+                {
+                    FileIO.SaveSilent(new byte[] { 1, 2, 3 }, file);
+                    FileIO.SaveSilent(new byte[] { 1 }, missing);
+                });
+                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(file));
                 Assert.False(File.Exists(missing));
             }
             finally { Directory.Delete(dir, true); }
