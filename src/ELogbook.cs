@@ -151,9 +151,9 @@ namespace ObdeVik
 
 				var CRC = BitConverter.ToInt32(DataType_05, 0);
 				// Registers are raw 64-bit counts divided by 1000 before being shown with the unit
-				// "Wh".
-				var energie_1 = BitConverter.ToUInt64(DataType_02, 0) / (float)1000;
-				var energie_2 = BitConverter.ToUInt64(DataType_03, 0) / (float)1000;
+				// "Wh", in double precision so that large counts keep all their digits.
+				var energie_1 = BitConverter.ToUInt64(DataType_02, 0) / (double)1000;
+				var energie_2 = BitConverter.ToUInt64(DataType_03, 0) / (double)1000;
 				var data = DataType_04.AsString1252().RemoveEscapes();
 				data = data.IsNullOrEmpty() ? "n.A." : data;
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Text;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Linq;
 using System.Reflection;
 using System.Media;
@@ -59,6 +60,7 @@ namespace ObdeVik
         {
             if (dgv == null)
                 return null;
+            var visible = dgv.Columns.Cast<DataGridViewColumn>().Select(c => c.Visible).ToList();
             // Column visibility decides which fields are written, so empty columns must be hidden
             // before the header and rows are built.
             ShowHideEmptyColumns(dgv, hideEmpty);
@@ -107,8 +109,9 @@ namespace ObdeVik
                 }
                 sb.Append("\r\n");
             }
-            // Every column ends visible, including columns that were hidden before the call.
-            ShowHideEmptyColumns(dgv, false);
+            // Every column gets back the visibility it had before the call.
+            foreach (DataGridViewColumn c in dgv.Columns)
+                c.Visible = visible[c.Index];
             return sb.ToString();
         }
 
@@ -176,16 +179,22 @@ namespace ObdeVik
 
             var sb = new StringBuilder(myRtb.Rtf);
             ChangeColortable(myRtb, ref sb, color, singleMark);
+            string mark;
             if (singleMark)
             {
-                // Replace works on the RTF markup, not the displayed text, so every occurrence of
-                // word in the source is wrapped.
-                sb.Replace(word, @"\highlight3 " + word + @"\highlight0 ");
+                mark = @"\highlight3 " + word + @"\highlight0 ";
             }
             else
             {
-                sb.Replace(word, @"\highlight" + nr + @" " + word + @"\highlight0 ");
+                mark = @"\highlight" + nr + @" " + word + @"\highlight0 ";
             }
+            // Every occurrence of word in the text is wrapped. Only the body from \pard on is
+            // searched, and its control words and symbols are passed over whole, so the markup
+            // (header, font names, control words) is never rewritten.
+            int body = Math.Max(0, sb.ToString().IndexOf(@"\pard"));
+            string marked = Regex.Replace(sb.ToString(body, sb.Length - body), @"\\([a-z]+-?\d* ?|'[0-9a-fA-F]{2}|.)|" + Regex.Escape(word),
+                m => m.Value == word ? mark : m.Value, RegexOptions.Singleline);
+            sb.Remove(body, sb.Length - body).Append(marked);
 
             myRtb.Rtf = sb.ToString();
             myRtb.StopSelection();

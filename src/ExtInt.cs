@@ -69,8 +69,9 @@ namespace ObdeVik
 			else
 				bNumReduce		= bNumber;
 
-			if( isMSB )
-				Array.Reverse( bNumber );
+			// The reduced bytes are most significant first; LSB first reverses them.
+			if( ! isMSB )
+				Array.Reverse( bNumReduce );
 			string hStr	= ExtBytes.AsHex( bNumReduce, removeSplitter );
 			if( removeLeadingZero )
 				hStr		= ( hStr.StartsWith( "0" ) ) ? ExtString.SubstringFrom( hStr, "0", true ) : hStr;

@@ -852,7 +852,8 @@ namespace ObdeVik
 					style = FontStyle.Strikeout;
 				else if (g == "Underline")
 					style = FontStyle.Underline;
-				else
+				// Combined styles, written as "Bold, Italic", are read as flags; other text gives Bold.
+				else if (!Enum.TryParse (g, out style))
 					style = FontStyle.Bold;
 
 				var ret = new Font (a, r1, style);

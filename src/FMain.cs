@@ -290,6 +290,9 @@ namespace ObdeVik
 				});
 			}
 
+			// A telegram that added no row leaves the last row as it is.
+			if (len <= 20) return;
+
 			if (rx) this.DGV_HDLC_RECV.Rows[this.DGV_HDLC_RECV.Rows.Count - 1].Cells[colHDLCrc_Type.Index].Style.BackColor = Color.LightCoral;
 			else    this.DGV_HDLC_RECV.Rows[this.DGV_HDLC_RECV.Rows.Count - 1].Cells[colHDLCrc_Type.Index].Style.BackColor = Color.LightBlue;
 

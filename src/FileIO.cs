@@ -306,7 +306,7 @@ namespace ObdeVik
         {
             byte[] bytes = ReadSmart(filepath);
             string result = bytes.AsString1252();
-            bool isUtf8 = (bytes.Length > 3 && bytes[0] == 0xef && bytes[1] == 0xbb && bytes[2] == 0xbf)
+            bool isUtf8 = (bytes?.Length > 3 && bytes[0] == 0xef && bytes[1] == 0xbb && bytes[2] == 0xbf)
                 || result.Contains("encoding=\"UTF-8\"") || result.Contains("encoding=\"utf-8\"");
             if (isUtf8)
                 result = bytes.AsString(Encoding.UTF8);
@@ -322,8 +322,8 @@ namespace ObdeVik
         /// <returns></returns>
         private static byte[] ReadSmart(string filepath)
         {
-            // The first failure is silent. Only a failure on the temp copy reports an error. The
-            // temp copy is left behind for DeleteTemporaryToolFiles.
+            // The first failure is silent. Only a failure of the temp copy or its read reports an
+            // error and returns null. The temp copy is left behind for DeleteTemporaryToolFiles.
             byte[] bytes = null;
             try
             {
@@ -332,9 +332,9 @@ namespace ObdeVik
             catch
             {
                 string filepath_temp = FileIO.FILEPATH_TEMP;
-                CopyFileTo(filepath, filepath_temp);
                 try
                 {
+                    CopyFileTo(filepath, filepath_temp);
                     bytes = ReadBytes(filepath_temp);
                 }
                 catch (Exception ex)

@@ -71,12 +71,15 @@ namespace ObdeVik
 
         public static byte[] CreateAliveBroadcast()
         {
+            // A copy is changed, so the stored broadcast response and the buffer it came from keep
+            // their bytes. Before any SNRM stored a response, the frame goes out without data.
+            byte[] bAliveData = Analyser.bBroadcastData.SubBytes(0);
             //Test on testbench as SREAL 1, UserPre = 1
-            Analyser.bBroadcastData[1] = 1;
-            byte[] bFrameData = HdlcProtocol.CreateUIAliveFrame(Analyser.bBroadcastData, Analyser.deviceMaster);
+            if (bAliveData != null) bAliveData[1] = 1;
+            byte[] bFrameData = HdlcProtocol.CreateUIAliveFrame(bAliveData, Analyser.deviceMaster);
 
             Analyser.lastSendFrameType = HdlcGlobal.FrameType.UI;
-            Analyser.bLastSendData = Analyser.bBroadcastData;
+            Analyser.bLastSendData = bAliveData;
 
             return bFrameData;
         }

@@ -287,7 +287,8 @@ namespace ObdeVik
                             byte dstSap;
                             byte[] srcAdr;
                             byte srcSap;
-                            Valid = HdlcProtocol.GetAddresses(inputFrame, out dstAdr, out dstSap, out srcAdr, out srcSap);
+                            // A frame that already failed the format-type check stays invalid.
+                            Valid = HdlcProtocol.GetAddresses(inputFrame, out dstAdr, out dstSap, out srcAdr, out srcSap) && Valid;
 
                             DestinationAddress = dstAdr;
                             DestinationSap = dstSap;
@@ -310,8 +311,8 @@ namespace ObdeVik
                                 NumberReceive = rn;
                                 NumberSend = sn;
 
-                                // The poll/final flag is bit 3 of the control byte.
-                                if ((ControlByte & 8) == 8) PFBit = true;
+                                // The poll/final flag is bit 4 (0x10) of the control byte.
+                                if ((ControlByte & 0x10) == 0x10) PFBit = true;
 
                                 HcsBytes = new byte[2];
                                 HcsBytes[0] = inputFrame[ctrlIdx + 1];
@@ -350,7 +351,8 @@ namespace ObdeVik
                                                 if (lenInfoField + 3 == InfoField.Length)
                                                 {
                                                     m_keyValueMap = new Dictionary<string, byte[]>();
-                                                    bool cont = true;
+                                                    // A group of length zero holds no parameter.
+                                                    bool cont = InfoField.Length > 3;
                                                     idxWrite = 3;
                                                     int len = 0;
                                                     // Each parameter is an identifier byte, a length

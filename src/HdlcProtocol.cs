@@ -400,14 +400,16 @@ namespace ObdeVik
                 if (iLen >= 11)
                 {
                     // Each address field ends with a byte whose bit 0 is set, so the byte after
-                    // the second such byte is taken as control. If no byte follows a second one,
-                    // false is returned and controlByte holds the last byte of the frame.
+                    // the second such byte is taken as control. The search starts at index 3, after
+                    // the flag and the two format bytes, whose length bits may be odd. If no byte
+                    // follows a second one, false is returned and controlByte holds the last byte
+                    // of the frame.
                     bool flag1 = false;
                     bool flag2 = false;
                     /* 
-                     * Control is byte index 5 at least.
+                     * Control is byte index 7 at least.
                      */
-                    for (int i = 0; i < iLen; i++)
+                    for (int i = 3; i < iLen; i++)
                     {
                         controlByte = frame[i];
                         if (flag1 && flag2)
@@ -1339,11 +1341,12 @@ namespace ObdeVik
                 /*
                  * Add HDLC control byte.
                  */
+                // A length that GetFormatType refused keeps the result false.
                 bRet = GetControlByte(command,
                                       numberSend,
                                       numberReceive,
                                       poll,
-                                      out temp[iOffset]);
+                                      out temp[iOffset]) && bRet;
 
                 /*
                  * Add HDLC checksum.
@@ -1914,7 +1917,7 @@ namespace ObdeVik
                     switch (inputFrame[iIndex])
                     {
                         case (0x7D):
-                            if ((iIndex + 1) < (iInputFrameLen - 1))
+                            if ((iIndex + 1) < iInputFrameLen)
                             {
                                 switch (inputFrame[iIndex + 1])
                                 {
@@ -1980,11 +1983,12 @@ namespace ObdeVik
         public static string RemoveEscapeQuick(byte[] bInput)
         {
             // This works on the hex text, not on bytes. The result is a string, and flag bytes
-            // stay in it.
+            // stay in it. The pairs are replaced while the "-" still marks the byte boundaries,
+            // and 7D-5E first, so that a 7D made from 7D-5D is not paired with a following 5E.
             string sRet = ExtBytes.AsHex(bInput, false);
+            sRet = sRet.Replace("7D-5E", "7E");
+            sRet = sRet.Replace("7D-5D", "7D");
             sRet = sRet.Replace("-", "");
-            sRet = sRet.Replace("7D5D", "7D");
-            sRet = sRet.Replace("7D5E", "7E");
             return sRet;
         }
 

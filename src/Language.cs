@@ -67,7 +67,7 @@ namespace ObdeVik
 		/// <summary>
 		/// Recursive over child controls. Text before "|" is German and text after it is English; a
 		/// literal "\n" becomes a line break. A tooltip with no "|" is parsed as a Label number and
-		/// looked up through Main.Get.
+		/// looked up through Get, which works before Main.lang is set.
 		/// </summary>
 		public void UpdateControlText(Control c)
 		{
@@ -92,7 +92,7 @@ namespace ObdeVik
 				{
 					int l;
 					if(int.TryParse(atooltip, out l))
-						toolTip.SetToolTip(c, Main.Get((Label)l));
+						toolTip.SetToolTip(c, Get((Label)l));
 				}
 			}
 

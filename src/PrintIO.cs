@@ -24,12 +24,12 @@ namespace ObdeVik
 				if(printDlg.ShowDialog() == DialogResult.OK)
 				{
 					var b = new Bitmap(form.Width, form.Height);
-					var g = Graphics.FromImage(b);
 					// The 7-pixel inset on each side trims the window border from the captured
 					// area.
-					g.CopyFromScreen(form.Location.X + 7,
-									 form.Location.Y + 7 - 0,
-									 0, 0, new Size(form.Width - 14, form.Height - 14));
+					using (var g = Graphics.FromImage(b))
+						g.CopyFromScreen(form.Location.X + 7,
+										 form.Location.Y + 7 - 0,
+										 0, 0, new Size(form.Width - 14, form.Height - 14));
 					img = b;
 
 					// With a landscape angle of 90 the capture is turned so it fills the page.
@@ -38,12 +38,14 @@ namespace ObdeVik
 
 					printDoc.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(Pd_PrintPage);
 					printDoc.Print();
+					img.Dispose();
 				}
 			}
 			catch(Exception ex)
 			{
 				MessageBox.Show(ex.Message);
 			}
+			printDoc.Dispose();
 		}
 
 		/// <summary>
@@ -82,12 +84,13 @@ namespace ObdeVik
 				var file3 = FileIO.FILEPATH_LASTFILE;
 				// The silent save writes to the folder of the last file path, separator included.
 				var lfp = file3.SubstringBackwardTo("" + System.IO.Path.DirectorySeparatorChar, false);
-				bitmap.Save(lfp + namePattern + ".jpg");
+				bitmap.Save(lfp + namePattern + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
 			}
 			else if(sd.ShowDialog() == DialogResult.OK)
 			{
-				bitmap.Save(sd.FileName);
+				bitmap.Save(sd.FileName, System.Drawing.Imaging.ImageFormat.Jpeg);
 			}
+			bitmap.Dispose();
 		}
 
 		public static void MakeCombinedScreenshot(Form form1, Form form2, string namePattern = "", bool silent = false)
@@ -127,21 +130,26 @@ namespace ObdeVik
 			{
 				var file3 = FileIO.FILEPATH_LASTFILE;
 				var lfp = file3.SubstringBackwardTo("" + System.IO.Path.DirectorySeparatorChar, false);
-				finalImage.Save(lfp + namePattern + ".jpg");
+				finalImage.Save(lfp + namePattern + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
 			}
 			else if(sd.ShowDialog() == DialogResult.OK)
 			{
-				finalImage.Save(sd.FileName);
+				finalImage.Save(sd.FileName, System.Drawing.Imaging.ImageFormat.Jpeg);
 			}
+			bitmap1.Dispose();
+			bitmap2.Dispose();
+			bitmap1s.Dispose();
+			bitmap2s.Dispose();
+			finalImage.Dispose();
 		}
 
 		public static System.Drawing.Image GetScreenshot(System.Windows.Forms.Form f)
 		{   /// ausgelagert aus obiger Methode
 			var b = new Bitmap(f.ClientSize.Width, f.Height);
-			var g = Graphics.FromImage(b);
 			// Captures the client width from 7 pixels right of the window edge, including the
 			// title bar. The bitmap is also kept in img, which Pd_PrintPage uses.
-			g.CopyFromScreen(f.Location.X + 7, f.Location.Y + 0, 0, 0, new Size(f.ClientSize.Width, f.Height - 7));
+			using (var g = Graphics.FromImage(b))
+				g.CopyFromScreen(f.Location.X + 7, f.Location.Y + 0, 0, 0, new Size(f.ClientSize.Width, f.Height - 7));
 			img = b;
 			return img;
 		}

@@ -41,7 +41,7 @@ namespace ObdeVik
 		public void UpdateLabels()
 		{
 			sUPLOADING = IsDE ? "Lade " : "uploading ";
-			sFIRMWARE = IsDE ? "Firmware..." : "firmware...";
+			sFIRMWARE = IsDE ? " Firmware..." : " firmware...";
 			sREBOOT = IsDE ? "Führe Geräte-Neustart aus..." : "preparing device reboot...";
 			sWAITINGINSTALL = IsDE ? "Warte auf Installation..." : "waiting for installation...";
 		}

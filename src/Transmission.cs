@@ -100,12 +100,13 @@ namespace ObdeVik
                         this.m_serialPort.Close();
                     }
                 }
-                StopBits sb = StopBits.None;
+                // SerialPort refuses StopBits.None, so 0 and unknown values open with one stop bit.
+                StopBits sb = StopBits.One;
 
                 switch (this.StopBit)
                 {
                     case 0:
-                        sb = StopBits.None;
+                        sb = StopBits.One;
                         break;
                     case 1:
                         sb = StopBits.One;
@@ -114,7 +115,7 @@ namespace ObdeVik
                         sb = StopBits.Two;
                         break;
                     default:
-                        sb = StopBits.None;
+                        sb = StopBits.One;
                         break;
                 }
                 Parity party = Parity.None;
@@ -218,28 +219,30 @@ namespace ObdeVik
             this.m_timerTimeout.Stop();
             if (this.m_serialPort != null)
             {
-                this.m_NumBytes = this.m_serialPort.BytesToRead;
-                this.m_Buffer = new byte[this.m_NumBytes];
-                this.m_serialPort.Read(this.m_Buffer, 0, this.m_NumBytes);
+                // A local count: the receive handler may set m_NumBytes while this tick runs.
+                int numBytes = this.m_serialPort.BytesToRead;
+                this.m_Buffer = new byte[numBytes];
+                this.m_serialPort.Read(this.m_Buffer, 0, numBytes);
 
                 // Bytes that arrived after BytesToRead was sampled are dropped with the buffer.
                 this.m_serialPort.DiscardInBuffer();
 
 
                 // The loop covers all but the last byte, so m_Buffer[i + 1] stays in range; the
-                // last byte is appended unchanged afterwards. With a single byte received the
-                // count drops to 0, and only "no data" is logged.
-                this.m_NumBytes--; //remove CR symbol?
+                // last byte is appended unchanged afterwards, unless an escape pair took it. With a
+                // single byte received the count drops to 0, and only "no data" is logged.
+                numBytes--; //remove CR symbol?
 
-                if (this.m_NumBytes > 0)
+                if (numBytes > 0)
                 {
                     int _index = 0;
                     // Unescaping only shrinks the data, so twice the count always holds the loop
                     // output plus the appended last byte.
-                    byte[] textBuffer = new byte[m_NumBytes * 2];
+                    byte[] textBuffer = new byte[numBytes * 2];
                     byte data;
+                    int i;
 
-                    for (int i = 0; i < this.m_NumBytes; i++)
+                    for (i = 0; i < numBytes; i++)
                     {
                         data = this.m_Buffer[i];
 
@@ -265,9 +268,13 @@ namespace ObdeVik
                         _index++;
                     }
                     // Example: 7E 01 7D 5E 7E received gives 7E 01 7E from the loop, then the last
-                    // 7E is appended, so 7E 01 7E 7E.
-                    textBuffer[_index] = this.m_Buffer[this.m_NumBytes];
-                    _index++;
+                    // 7E is appended, so 7E 01 7E 7E. When the loop ends past numBytes, an escape
+                    // pair has already taken the last byte.
+                    if (i == numBytes)
+                    {
+                        textBuffer[_index] = this.m_Buffer[numBytes];
+                        _index++;
+                    }
 
                     Array.Resize<byte>(ref textBuffer, _index);
 

@@ -45,7 +45,7 @@ sealed class Device
             entry.AddRange(BitConverter.GetBytes((uint)(3600 * (i + 1))));         // seconds index
             entry.Add((byte)(1 + i % 3));                                           // event type
             entry.AddRange(BitConverter.GetBytes((ulong)(1234567 + 1000 * i)));    // 1.8.0 in 1/1000 Wh
-            entry.AddRange(BitConverter.GetBytes((ulong)(7654321 + 500 * i)));     // 2.8.0 in 1/1000 Wh
+            entry.AddRange(BitConverter.GetBytes((ulong)(765432109 + 500 * i)));   // 2.8.0 in 1/1000 Wh
             entry.AddRange(Encoding.ASCII.GetBytes(FirmwareVersion.PadRight(10, '\0')));
             entry.AddRange(BitConverter.GetBytes(Crc32([.. entry])));
             entries.Add([.. entry]);

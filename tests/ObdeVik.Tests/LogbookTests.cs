@@ -39,7 +39,7 @@ namespace ObdeVik.Tests
                 Assert.Contains("Anzahl Logbucheinträge: 3", text);
                 for (int i = 0; i < 3; i++)
                     Assert.Contains($"\n{i + 1}  Sekundenindex {3600 * (i + 1)} s  Event-Typ {1 + i % 3}"
-                        + $"  Register_1.8.0 {(1234567 + 1000 * i) / (float)1000} Wh  Register_2.8.0 {(7654321 + 500 * i) / (float)1000} Wh"
+                        + $"  Register_1.8.0 {(1234567 + 1000 * i) / 1000.0} Wh  Register_2.8.0 {(765432109 + 500 * i) / 1000.0} Wh"
                         + "  Version FW 2.10.3  CRC 0x", text);
                 Assert.Contains("Prüfung Eintragssignatur", text);
 
@@ -85,6 +85,12 @@ namespace ObdeVik.Tests
                 Assert.Contains("SERVER-ID: " + device.ServerId, log.RTB_Scan.Text);
                 Assert.Contains("Prüfung des öffentlichen Schlüssels: OK", log.RTB_Scan.Text);
                 Assert.True(log.RTB_Log.Visible);
+
+                // A word that is also an RTF control word leaves the markup and so the text as it is
+                // (Mono's RichTextBox adds a line break to the end whenever Rtf is set).
+                string text = log.RTB_Scan.Text.TrimEnd('\n');
+                log.RTB_Scan.HighlightText("par", System.Drawing.Color.OrangeRed, false);
+                Assert.Equal(text, log.RTB_Scan.Text.TrimEnd('\n'));
             });
         }
 

@@ -86,6 +86,11 @@ namespace ObdeVik.Tests
                 Assert.True(split.Panel1Collapsed);
                 Assert.False(split.Panel2Collapsed);
 
+                // A received telegram too short for a row adds none and leaves the grid alone.
+                form.PrintSerialToLog(new byte[] { 0x7E, 0x01, 0x7E }, false);
+                Assert.Empty(App.Find<DataGridView>(form, "DGV_HDLC_RECV").Rows);
+                Assert.EndsWith("RECV: 7E017E", App.Find<RichTextBox>(form, "RTB_LOG").Text);
+
                 form.PrintToLog("text");
                 App.Find<Button>(form, "B_Clear").PerformClick();
                 Assert.Equal("", App.Find<RichTextBox>(form, "RTB_LOG").Text);

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -35,9 +36,67 @@ namespace ObdeVik.Tests
             Assert.Equal(block, parsed.InfoField);
             Assert.Equal(2, parsed.NumberSend);
             Assert.Equal(3, parsed.NumberReceive);
+            Assert.True(parsed.PFBit);
 
             frame[12] ^= 0x01;
             Assert.False(new HdlcObject(frame).Valid);
+        }
+
+        static byte[] Frame(HdlcGlobal.FrameType type, byte[] info)
+        {
+            Assert.True(HdlcProtocol.CreateSingleFrame(type, info, true, false, 0, 0,
+                new byte[] { 0x10 }, 0x70, new byte[] { 0x01 }, 0x70, out byte[] frame));
+            return frame;
+        }
+
+        [Fact]
+        public void FramesAtTheEdgesOfTheFormatAreBuiltAndParsedRight()
+        {
+            // An odd length byte (9) is not taken for the end of an address field.
+            byte[] rr = Frame(HdlcGlobal.FrameType.RR, null);
+            Assert.Equal(0x09, rr[2]);
+            Assert.True(HdlcProtocol.GetControlByte(rr, out byte control));
+            Assert.Equal(rr[7], control);
+
+            // A wrong format type with correct addresses and checksums is still invalid.
+            rr[1] = 0x80;
+            byte[] hcs = HdlcChecksum.GetBytes(ref rr, 1, 7);
+            rr[8] = hcs[0];
+            rr[9] = hcs[1];
+            Assert.False(new HdlcObject(rr).Valid);
+
+            // A parameter group of length zero.
+            var empty = new HdlcObject(Frame(HdlcGlobal.FrameType.I, new byte[] { 0x81, 0xF0, 0x00 }));
+            Assert.True(empty.Valid);
+            Assert.Equal(new byte[] { 0x81, 0xF0, 0x00 }, empty.InfoField);
+
+            // Too long for the 11-bit length.
+            Assert.False(HdlcProtocol.CreateSingleFrame(HdlcGlobal.FrameType.I, new byte[2040], true, false, 0, 0,
+                new byte[] { 0x10 }, 0x70, new byte[] { 0x01 }, 0x70, out _));
+        }
+
+        [Fact]
+        public void EscapesAreUndoneOnlyForWholePairs()
+        {
+            byte[] data = { 1, 2, 3, 4, 5, 6, 7, 8, 0x7E };
+            Assert.True(HdlcProtocol.ApplyEscapeSequence(data, false, false, out byte[] escaped));
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 0x7D, 0x5E }, escaped);
+            Assert.True(HdlcProtocol.RemoveEscapeSequence(escaped, false, false, out byte[] back));
+            Assert.Equal(data, back);
+
+            Assert.Equal("07D5D0", HdlcProtocol.RemoveEscapeQuick(new byte[] { 0x07, 0xD5, 0xD0 }));
+            Assert.Equal("7D5E", HdlcProtocol.RemoveEscapeQuick(new byte[] { 0x7D, 0x5D, 0x5E }));
+        }
+
+        [Fact]
+        public void HexAndFontTextFollowTheirParameters()
+        {
+            Assert.Equal("12-34", ExtInt.AsHex(0x1234, true));
+            Assert.Equal("34-12", ExtInt.AsHex(0x1234, false));
+            Assert.Equal("12-34-56-78", ExtInt.AsHex(0x12345678, true));
+
+            var font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold | FontStyle.Italic);
+            Assert.Equal(FontStyle.Bold | FontStyle.Italic, font.AsString().ToFont().Style);
         }
 
         [Fact]
@@ -54,6 +113,13 @@ namespace ObdeVik.Tests
                 {
                     FileIO.SaveSilent(new byte[] { 1, 2, 3 }, file);
                     FileIO.SaveSilent(new byte[] { 1 }, missing);
+                    // Reading a missing file reports it and gives nothing.
+                    using (var dialogs = new App.Dialogs("OK"))
+                    {
+                        Assert.Null(FileIO.Read(missing));
+                        Assert.Equal("", FileIO.ReadUTF(missing));
+                        Assert.Equal(2, dialogs.Seen.Count);
+                    }
                 });
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(file));
                 Assert.False(File.Exists(missing));
