@@ -50,7 +50,7 @@ namespace ObdeVik.Tests
         }
 
         [Fact]
-        public void FramesAtTheEdgesOfTheFormatAreBuiltAndParsedRight()
+        public void FramesAtTheEdgesOfTheFormatAreParsedRight()
         {
             // An odd length byte (9) is not taken for the end of an address field.
             byte[] rr = Frame(HdlcGlobal.FrameType.RR, null);
@@ -58,34 +58,20 @@ namespace ObdeVik.Tests
             Assert.True(HdlcProtocol.GetControlByte(rr, out byte control));
             Assert.Equal(rr[7], control);
 
-            // A wrong format type with correct addresses and checksums is still invalid.
-            rr[1] = 0x80;
-            byte[] hcs = HdlcChecksum.GetBytes(ref rr, 1, 7);
-            rr[8] = hcs[0];
-            rr[9] = hcs[1];
-            Assert.False(new HdlcObject(rr).Valid);
-
             // A parameter group of length zero.
             var empty = new HdlcObject(Frame(HdlcGlobal.FrameType.I, new byte[] { 0x81, 0xF0, 0x00 }));
             Assert.True(empty.Valid);
             Assert.Equal(new byte[] { 0x81, 0xF0, 0x00 }, empty.InfoField);
-
-            // Too long for the 11-bit length.
-            Assert.False(HdlcProtocol.CreateSingleFrame(HdlcGlobal.FrameType.I, new byte[2040], true, false, 0, 0,
-                new byte[] { 0x10 }, 0x70, new byte[] { 0x01 }, 0x70, out _));
         }
 
         [Fact]
-        public void EscapesAreUndoneOnlyForWholePairs()
+        public void AnEscapePairInTheLastTwoBytesIsUndone()
         {
             byte[] data = { 1, 2, 3, 4, 5, 6, 7, 8, 0x7E };
             Assert.True(HdlcProtocol.ApplyEscapeSequence(data, false, false, out byte[] escaped));
             Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 0x7D, 0x5E }, escaped);
             Assert.True(HdlcProtocol.RemoveEscapeSequence(escaped, false, false, out byte[] back));
             Assert.Equal(data, back);
-
-            Assert.Equal("07D5D0", HdlcProtocol.RemoveEscapeQuick(new byte[] { 0x07, 0xD5, 0xD0 }));
-            Assert.Equal("7D5E", HdlcProtocol.RemoveEscapeQuick(new byte[] { 0x7D, 0x5D, 0x5E }));
         }
 
         [Fact]

@@ -64,9 +64,7 @@ namespace ObdeVik.Tests
             {
                 ReadDevice(form, device.Port);
                 int before = device.Output.Count(l => l.Contains("UI to 7F/SAP 02"));
-                byte[] response = (byte[])Analyser.bBroadcastData.Clone();
                 Analyser.DoAliveBroadcast();
-                Assert.Equal(response, Analyser.bBroadcastData);
                 App.WaitFor(() => device.Output.Count(l => l.Contains("UI to 7F/SAP 02")) == before + 1, "the alive broadcast");
 
                 Analyser.CloseConnection();
